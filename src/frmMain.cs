@@ -133,11 +133,12 @@ namespace XPdfRegistryFix
 
         private void CheckRegistryKey(RegistryKey root, string strPath, string strHive, ref bool blnFound, ref bool blnFixed, ref bool blnDenied)
         {
+            RegistryKey key = null;
             try
             {
                 // The key is opened writable so the value can be deleted; a key that exists but
                 // cannot be opened for writing throws and lands in the catch below.
-                RegistryKey key = root.OpenSubKey(strPath, true);
+                key = root.OpenSubKey(strPath, true);
                 if (key == null)
                 {
                     txtOutput.Text = txtOutput.Text + strHive + " - No registry entries found.\r\n";
@@ -165,6 +166,13 @@ namespace XPdfRegistryFix
                 // Any exception here, not only a permission failure, is recorded as denied, and
                 // that location then adds no line to txtOutput.
                 blnDenied = true;
+            }
+            finally
+            {
+                if (key != null)
+                {
+                    key.Close();
+                }
             }
         }
     }

@@ -96,6 +96,9 @@ namespace XPdfRegistryFix
                          "HKLM64 - Registry entries are OK.\r\n" +
                          "HKCU64 - No registry entries found.\r\n", ControlText("txtOutput"));
             Assert.Equal("Exit", ControlText("cmdExit"));
+            // The key is closed once checked, so Mono's store already holds the deletion on disk.
+            Assert.DoesNotContain("faulty", System.IO.File.ReadAllText(Environment.GetEnvironmentVariable("HOME") +
+                                  "/.mono/registry/CurrentUser/software/classes/clsid/{4971a1e0-2254-11d7-bd2e-08004608c318}/inprocserver32/values.xml"));
             using (RegistryKey key = Registry.CurrentUser.OpenSubKey(m_strKey32 + "\\InprocServer32"))
             {
                 Assert.Equal(new[] { "ThreadingModel" }, key.GetValueNames());
