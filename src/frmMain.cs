@@ -11,8 +11,8 @@ namespace XPdfRegistryFix
         [System.Diagnostics.DebuggerNonUserCode()]
         public frmMain()
         {
-            // Load is hooked before InitializeComponent, so frmMain_Load runs after the controls
-            // exist and can fill the warning label.
+            // Load is raised when the form is first shown, after InitializeComponent has created
+            // the controls, so frmMain_Load can fill the warning label.
             Load += new EventHandler(frmMain_Load);
             InitializeComponent();
         }
